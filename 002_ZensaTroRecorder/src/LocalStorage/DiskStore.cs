@@ -1,0 +1,60 @@
+using System;
+using ZensaTro.Recorder.LocalStorageFramework;
+using ZensaTro.Recorder.Model;
+
+namespace ZensaTro.Recorder.LocalStorage
+{
+    /// <summary>
+    /// OpenRecording must be called before Add or CloseRecording, which otherwise hit null writers.
+    /// </summary>
+    public class DiskStore : IRecorderStore
+    {
+        private readonly string path;
+        private DeleteFromDisk deleteFromDisk;
+        private IWriteToDisk writeToDisk;
+
+        private DiskStore(string path)
+        {
+            this.path = path;
+        }
+
+        public event Action StepAdded;
+
+        public event Action<Exception> OnStoreFailure;
+
+        public static DiskStore New(string path)
+        {
+            return new DiskStore(path);
+        }
+
+        void IRecorderStore.OpenRecording(Guid recordingId)
+        {
+            deleteFromDisk = DeleteFromDisk.New(recordingId, path);
+            // Opening a recording wipes all previous recordings under the same base path before
+            // writing starts.
+            deleteFromDisk.ClearRecordingsDirectory();
+            writeToDisk = WriteToDisk.NewWebp(recordingId, path);
+            writeToDisk.OnWriteFailed += WriteToDisk_OnWriteFailed;
+        }
+
+        /// <summary>
+        /// The failed step is dropped; only the exception is passed on.
+        /// </summary>
+        private void WriteToDisk_OnWriteFailed(StepWrite arg1, Exception arg2)
+        {
+            OnStoreFailure?.Invoke(arg2);
+        }
+
+        public void CloseRecording(Guid recordingId)
+        {
+            writeToDisk.Done();
+        }
+
+        public void Add(StepWrite step)
+        {
+            writeToDisk.AddStep(step);
+            // Raised when the step is queued, before it is actually written.
+            StepAdded?.Invoke();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZensaTro.Common.DataTransfer.ViewModels.Common
+{
+    public class TokenViewModel
+    {
+        /// <summary>
+        /// Carries an issued token string.
+        /// </summary>
+        public string Token { get; set; }
+    }
+}
