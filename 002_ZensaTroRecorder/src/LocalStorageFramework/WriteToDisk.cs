@@ -18,7 +18,12 @@ namespace ZensaTro.Recorder.LocalStorageFramework
     public class WriteToDisk : IWriteToDisk
     {
         private static readonly EncryptionHandler encryptionHandler = EncryptionHandler.New();
-        private static readonly JsonSerializer Serializer = JsonSerializer.CreateDefault();
+        /// <summary>
+        /// Auto type names, as LogToDisk writes them, let the IAction list be read back as its
+        /// concrete types.
+        /// </summary>
+        internal static readonly JsonSerializer Serializer = JsonSerializer.CreateDefault(
+            new JsonSerializerSettings {TypeNameHandling = TypeNameHandling.Auto});
         private readonly string basePath;
 
         private readonly BlockingCollection<StepWrite> queue = new BlockingCollection<StepWrite>();

@@ -1,6 +1,7 @@
 namespace ZensaTro.Common.DataTransfer.ViewModels.Instruction
 {
     using System.Collections.Generic;
+    using System.Drawing;
 
     public class ImageBlurCreateViewModel
     {

@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace ZensaTro.Recorder.Model
+{
+    /// <summary>
+    /// A step as a store hands it back; set once at construction, like Step.
+    /// </summary>
+    public class StepRead
+    {
+        public StepRead(int order, List<IAction> actions, Image instructionImage)
+        {
+            Order = order;
+            Actions = actions;
+            InstructionImage = instructionImage;
+        }
+
+        public int Order { get; }
+        public List<IAction> Actions { get; }
+        public Image InstructionImage { get; }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using Newtonsoft.Json;
+using SkiaSharp;
+using ZensaTro.Recorder;
+using ZensaTro.Recorder.Keyboard.Actions;
+using ZensaTro.Recorder.LocalStorage;
+using ZensaTro.Recorder.Model;
+using ZensaTro.Recorder.Mouse;
+using Xunit;
+
+namespace ZensaTro.Tests
+{
+    public class DiskStoreTests : TempFolder
+    {
+        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+            {TypeNameHandling = TypeNameHandling.Auto};
+
+        private readonly Guid recordingId = Guid.NewGuid();
+
+        private string RecordingFolder(Guid id) => Path.Combine(Root, "SelfGuide", "Recordings", id.ToString());
+
+        [Fact]
+        public void StagesAnEncryptedWebpStepScaledToAtMost3000Pixels()
+        {
+            var earlier = RecordingFolder(Guid.NewGuid());
+            Directory.CreateDirectory(earlier);
+            File.WriteAllText(Path.Combine(earlier, "step_0.txt"), "earlier");
+
+            IRecorderStore store = DiskStore.New(Root);
+            store.OpenRecording(recordingId);
+            Assert.False(Directory.Exists(earlier));
+
+            var actions = new List<IAction> {new MouseAction(1600, 50, "Left"), new KeyboardAction("A")};
+            store.Add(new StepWrite(0, actions, new Bitmap(3200, 100)));
+            store.CloseRecording(recordingId);
+
+            var file = Path.Combine(RecordingFolder(recordingId), "step_0.txt");
+            var json = EncryptionHandler.New().Decrypt(File.ReadAllBytes(file), Encoding.UTF8.GetBytes(file));
+            var model = JsonConvert.DeserializeObject<DiskStepModel>(Encoding.UTF8.GetString(json), Settings);
+
+            var mouse = Assert.IsType<MouseAction>(model.Actions[0]);
+            Assert.Equal((1500, 46, "Left"), (mouse.X, mouse.Y, mouse.Button));
+            Assert.Equal("A", Assert.IsType<KeyboardAction>(model.Actions[1]).Key);
+            using (var image = SKBitmap.Decode(model.InstructionImage))
+                Assert.Equal((3000, 93), (image.Width, image.Height));
+        }
+
+        [Fact]
+        public void ReportsAStepWhoseOrderIsAlreadyStaged()
+        {
+            var store = DiskStore.New(Root);
+            Exception failure = null;
+            store.OnStoreFailure += e => failure = e;
+            ((IRecorderStore)store).OpenRecording(recordingId);
+            store.Add(new StepWrite(0, new List<IAction>(), null));
+            store.Add(new StepWrite(0, new List<IAction>(), null));
+            store.CloseRecording(recordingId);
+
+            Assert.IsType<FileLoadException>(failure);
+        }
+
+        [Fact]
+        public void AsyncStoreHandsEveryAddOnBeforeClosingAndPassesFailuresOn()
+        {
+            var store = new AsyncStore(DiskStore.New(Root));
+            Exception failure = null;
+            store.OnStoreFailure += e => failure = e;
+            store.OpenRecording(recordingId);
+            for (var order = 0; order < 3; order++)
+                store.Add(new StepWrite(order, new List<IAction>(), null));
+            store.Add(new StepWrite(2, new List<IAction>(), null));
+            store.CloseRecording(recordingId);
+
+            Assert.Equal(3, Directory.GetFiles(RecordingFolder(recordingId)).Length);
+            Assert.IsType<FileLoadException>(failure);
+        }
+
+        [Fact]
+        public void LogsAStepOnceEncryptedWithItsFolder()
+        {
+            var log = LogToDisk.New(Root);
+            var model = new DiskStepModel(2, new List<IAction> {new KeyboardAction("Esc")}, new byte[] {1, 2});
+            log.WriteLog(recordingId, model);
+
+            var folder = Path.Combine(Root, "productivityperformer", "Logs", recordingId.ToString(), "2");
+            var encrypted = Convert.FromBase64String(File.ReadAllText(Path.Combine(folder, "log.txt")));
+            var json = EncryptionHandler.New().Decrypt(encrypted, Encoding.UTF8.GetBytes(folder));
+            var read = JsonConvert.DeserializeObject<DiskStepModel>(Encoding.UTF8.GetString(json), Settings);
+
+            Assert.Equal("Esc", Assert.IsType<KeyboardAction>(Assert.Single(read.Actions)).Key);
+            Assert.Throws<FileLoadException>(() => log.WriteLog(recordingId, model));
+        }
+    }
+}
