@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using Newtonsoft.Json;
 using SkiaSharp;
+using ZensaTro.DeviceInput.Interface;
 using ZensaTro.Recorder;
 using ZensaTro.Recorder.Keyboard.Actions;
 using ZensaTro.Recorder.LocalStorage;
@@ -61,6 +62,29 @@ namespace ZensaTro.Tests
             store.CloseRecording(recordingId);
 
             Assert.IsType<FileLoadException>(failure);
+        }
+
+        [Fact]
+        public void ReadsBackTheStagedStepsOfTheOpenedRecording()
+        {
+            IRecorderStore recorder = DiskStore.New(Root);
+            recorder.OpenRecording(recordingId);
+            var modified = new ModifiedAction(KeyboardKeys.ControlLeft, new KeyboardAction("C"));
+            recorder.Add(new StepWrite(0, new List<IAction> {modified}, new Bitmap(40, 30)));
+            recorder.Add(new StepWrite(1, new List<IAction>(), null));
+            recorder.CloseRecording(recordingId);
+
+            IUploadStore store = DiskStore.New(Root);
+            store.OpenRecording(recordingId);
+            var step = store.GetStep(0);
+            var action = Assert.IsType<ModifiedAction>(Assert.Single(step.Actions));
+
+            Assert.Equal(2, store.Count());
+            Assert.Equal((0, KeyboardKeys.ControlLeft), (step.Order, action.Modifier));
+            Assert.Equal("C", Assert.IsType<KeyboardAction>(action.Action).Key);
+            Assert.Equal(new Size(40, 30), step.InstructionImage.Size);
+            Assert.Null(store.GetStep(1).InstructionImage);
+            Assert.Throws<FileNotFoundException>(() => store.GetStep(2));
         }
 
         [Fact]

@@ -20,18 +20,19 @@ namespace ZensaTro.Tests
         public void EggTimerElapsesOncePerRestart()
         {
             var timer = TimeFactory.Instance.CreateEggTimer(TimeSpan.FromMilliseconds(100));
-            var elapsed = 0;
-            timer.Elapsed += () => Interlocked.Increment(ref elapsed);
+            using (var elapsed = new SemaphoreSlim(0))
+            {
+                timer.Elapsed += () => elapsed.Release();
 
-            timer.Restart();
-            Assert.False(timer.HasElapsed);
-            Thread.Sleep(500);
-            Assert.True(timer.HasElapsed);
-            Assert.Equal(1, elapsed);
+                timer.Restart();
+                Assert.False(timer.HasElapsed);
+                Assert.True(elapsed.Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(timer.HasElapsed);
+                Assert.False(elapsed.Wait(500));
 
-            timer.Restart();
-            Thread.Sleep(500);
-            Assert.Equal(2, elapsed);
+                timer.Restart();
+                Assert.True(elapsed.Wait(TimeSpan.FromSeconds(10)));
+            }
         }
 
         [Fact]

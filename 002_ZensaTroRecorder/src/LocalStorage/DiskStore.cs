@@ -5,13 +5,15 @@ using ZensaTro.Recorder.Model;
 namespace ZensaTro.Recorder.LocalStorage
 {
     /// <summary>
-    /// OpenRecording must be called before Add or CloseRecording, which otherwise hit null writers.
+    /// OpenRecording must be called before Add or CloseRecording, which otherwise hit null writers;
+    /// the IUploadStore one before Count or GetStep.
     /// </summary>
-    public class DiskStore : IRecorderStore
+    public class DiskStore : IRecorderStore, IUploadStore
     {
         private readonly string path;
         private DeleteFromDisk deleteFromDisk;
         private IWriteToDisk writeToDisk;
+        private ReadFromDisk readFromDisk;
 
         private DiskStore(string path)
         {
@@ -35,6 +37,35 @@ namespace ZensaTro.Recorder.LocalStorage
             deleteFromDisk.ClearRecordingsDirectory();
             writeToDisk = WriteToDisk.NewWebp(recordingId, path);
             writeToDisk.OnWriteFailed += WriteToDisk_OnWriteFailed;
+        }
+
+        /// <summary>
+        /// Selects the recording to read; unlike the recorder's OpenRecording it wipes nothing.
+        /// </summary>
+        void IUploadStore.OpenRecording(Guid recordingId)
+        {
+            readFromDisk = ReadFromDisk.New(recordingId, path);
+        }
+
+        public int Count()
+        {
+            return readFromDisk.CountSteps();
+        }
+
+        public Step GetStep(int index)
+        {
+            return readFromDisk.ReadStep(index);
+        }
+
+        /// <summary>
+        /// Removes the recording's step files, step_0 up to its step count.
+        /// </summary>
+        public void DeleteRecording(Guid recordingId)
+        {
+            var stepCount = ReadFromDisk.New(recordingId, path).CountSteps();
+            var recording = DeleteFromDisk.New(recordingId, path);
+            for (var order = 0; order < stepCount; order++)
+                recording.DeleteStep(order);
         }
 
         /// <summary>
