@@ -15,15 +15,8 @@ using Xunit;
 
 namespace ZensaTro.Tests
 {
-    public class DiskStoreTests : TempFolder
+    public class DiskStoreTests : StagingFolder
     {
-        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
-            {TypeNameHandling = TypeNameHandling.Auto};
-
-        private readonly Guid recordingId = Guid.NewGuid();
-
-        private string RecordingFolder(Guid id) => Path.Combine(Root, "SelfGuide", "Recordings", id.ToString());
-
         [Fact]
         public void StagesAnEncryptedWebpStepScaledToAtMost3000Pixels()
         {
@@ -32,14 +25,14 @@ namespace ZensaTro.Tests
             File.WriteAllText(Path.Combine(earlier, "step_0.txt"), "earlier");
 
             IRecorderStore store = DiskStore.New(Root);
-            store.OpenRecording(recordingId);
+            store.OpenRecording(RecordingId);
             Assert.False(Directory.Exists(earlier));
 
             var actions = new List<IAction> {new MouseAction(1600, 50, "Left"), new KeyboardAction("A")};
             store.Add(new StepWrite(0, actions, new Bitmap(3200, 100)));
-            store.CloseRecording(recordingId);
+            store.CloseRecording(RecordingId);
 
-            var file = Path.Combine(RecordingFolder(recordingId), "step_0.txt");
+            var file = Path.Combine(RecordingFolder(RecordingId), "step_0.txt");
             var json = EncryptionHandler.New().Decrypt(File.ReadAllBytes(file), Encoding.UTF8.GetBytes(file));
             var model = JsonConvert.DeserializeObject<DiskStepModel>(Encoding.UTF8.GetString(json), Settings);
 
@@ -56,10 +49,10 @@ namespace ZensaTro.Tests
             var store = DiskStore.New(Root);
             Exception failure = null;
             store.OnStoreFailure += e => failure = e;
-            ((IRecorderStore)store).OpenRecording(recordingId);
+            ((IRecorderStore)store).OpenRecording(RecordingId);
             store.Add(new StepWrite(0, new List<IAction>(), null));
             store.Add(new StepWrite(0, new List<IAction>(), null));
-            store.CloseRecording(recordingId);
+            store.CloseRecording(RecordingId);
 
             Assert.IsType<FileLoadException>(failure);
         }
@@ -68,14 +61,14 @@ namespace ZensaTro.Tests
         public void ReadsBackTheStagedStepsOfTheOpenedRecording()
         {
             IRecorderStore recorder = DiskStore.New(Root);
-            recorder.OpenRecording(recordingId);
+            recorder.OpenRecording(RecordingId);
             var modified = new ModifiedAction(KeyboardKeys.ControlLeft, new KeyboardAction("C"));
             recorder.Add(new StepWrite(0, new List<IAction> {modified}, new Bitmap(40, 30)));
             recorder.Add(new StepWrite(1, new List<IAction>(), null));
-            recorder.CloseRecording(recordingId);
+            recorder.CloseRecording(RecordingId);
 
             IUploadStore store = DiskStore.New(Root);
-            store.OpenRecording(recordingId);
+            store.OpenRecording(RecordingId);
             var step = store.GetStep(0);
             var action = Assert.IsType<ModifiedAction>(Assert.Single(step.Actions));
 
@@ -93,13 +86,13 @@ namespace ZensaTro.Tests
             var store = new AsyncStore(DiskStore.New(Root));
             Exception failure = null;
             store.OnStoreFailure += e => failure = e;
-            store.OpenRecording(recordingId);
+            store.OpenRecording(RecordingId);
             for (var order = 0; order < 3; order++)
                 store.Add(new StepWrite(order, new List<IAction>(), null));
             store.Add(new StepWrite(2, new List<IAction>(), null));
-            store.CloseRecording(recordingId);
+            store.CloseRecording(RecordingId);
 
-            Assert.Equal(3, Directory.GetFiles(RecordingFolder(recordingId)).Length);
+            Assert.Equal(3, Directory.GetFiles(RecordingFolder(RecordingId)).Length);
             Assert.IsType<FileLoadException>(failure);
         }
 
@@ -108,15 +101,15 @@ namespace ZensaTro.Tests
         {
             var log = LogToDisk.New(Root);
             var model = new DiskStepModel(2, new List<IAction> {new KeyboardAction("Esc")}, new byte[] {1, 2});
-            log.WriteLog(recordingId, model);
+            log.WriteLog(RecordingId, model);
 
-            var folder = Path.Combine(Root, "productivityperformer", "Logs", recordingId.ToString(), "2");
+            var folder = Path.Combine(Root, "productivityperformer", "Logs", RecordingId.ToString(), "2");
             var encrypted = Convert.FromBase64String(File.ReadAllText(Path.Combine(folder, "log.txt")));
             var json = EncryptionHandler.New().Decrypt(encrypted, Encoding.UTF8.GetBytes(folder));
             var read = JsonConvert.DeserializeObject<DiskStepModel>(Encoding.UTF8.GetString(json), Settings);
 
             Assert.Equal("Esc", Assert.IsType<KeyboardAction>(Assert.Single(read.Actions)).Key);
-            Assert.Throws<FileLoadException>(() => log.WriteLog(recordingId, model));
+            Assert.Throws<FileLoadException>(() => log.WriteLog(RecordingId, model));
         }
     }
 }

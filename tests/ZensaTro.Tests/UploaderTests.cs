@@ -28,15 +28,8 @@ using Xunit;
 
 namespace ZensaTro.Tests
 {
-    public class UploaderTests : TempFolder
+    public class UploaderTests : StagingFolder
     {
-        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
-            {TypeNameHandling = TypeNameHandling.Auto};
-
-        private readonly Guid recordingId = Guid.NewGuid();
-
-        private string RecordingFolder => Path.Combine(Root, "SelfGuide", "Recordings", recordingId.ToString());
-
         private static string FreeServerUrl()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -49,14 +42,14 @@ namespace ZensaTro.Tests
         private void StageRecording()
         {
             IRecorderStore store = DiskStore.New(Root);
-            store.OpenRecording(recordingId);
+            store.OpenRecording(RecordingId);
             store.Add(new StepWrite(0, new List<IAction>
             {
                 new MouseAction(10, 20, "Left"),
                 new ModifiedAction(KeyboardKeys.ControlLeft, new KeyboardAction("C")),
             }, new Bitmap(40, 30)));
             store.Add(new StepWrite(1, new List<IAction> {new KeyboardAction("Esc")}, null));
-            store.CloseRecording(recordingId);
+            store.CloseRecording(RecordingId);
         }
 
         [Fact]
@@ -84,17 +77,17 @@ namespace ZensaTro.Tests
                 // The program reads the local application data folder, which Mono takes from
                 // XDG_DATA_HOME. CodeBase is the built program, not the test run's shadow copy.
                 var program = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
-                var start = new ProcessStartInfo("mono", $"\"{program}\" {recordingId} {url}")
+                var start = new ProcessStartInfo("mono", $"\"{program}\" {RecordingId} {url}")
                     {UseShellExecute = false};
                 start.EnvironmentVariables["XDG_DATA_HOME"] = Root;
                 using (var uploader = Process.Start(start))
                     Assert.True(uploader.WaitForExit(60000));
             }
 
-            var stepsPath = $"/api/recordings/{recordingId}/steps";
+            var stepsPath = $"/api/recordings/{RecordingId}/steps";
             Assert.Equal(new[] {"/api/recordings", stepsPath, stepsPath}, posts.Select(p => p.Path));
             var recording = JsonConvert.DeserializeObject<RecordingCreateDto>(posts.First().Body);
-            Assert.Equal((recordingId, 2), (recording.RecordingId, recording.StepCount));
+            Assert.Equal((RecordingId, 2), (recording.RecordingId, recording.StepCount));
 
             var steps = posts.Skip(1).Select(p => JsonConvert.DeserializeObject<StepCreateDto>(p.Body, Settings)).ToList();
             var mouse = Assert.IsType<MouseActionCreateDto>(steps[0].Actions[0]);
@@ -106,7 +99,7 @@ namespace ZensaTro.Tests
             Assert.Equal((1, "Esc"), (steps[1].Order, Assert.IsType<KeyboardActionCreateDto>(Assert.Single(steps[1].Actions)).Key));
             Assert.Empty(steps[1].InstructionImage);
 
-            Assert.Empty(Directory.GetFiles(RecordingFolder));
+            Assert.Empty(Directory.GetFiles(RecordingFolder(RecordingId)));
         }
 
         /// <summary>
@@ -144,12 +137,12 @@ namespace ZensaTro.Tests
             StageRecording();
             var recorder = new Recorder();
 
-            new Exporter(recordingId, FreeServerUrl(), DiskStore.New(Root), recorder, recorder, recorder).Start();
+            new Exporter(RecordingId, FreeServerUrl(), DiskStore.New(Root), recorder, recorder, recorder).Start();
 
             Assert.Equal(new[] {"Show", Exporter.UnhandledExceptionEvent, "Close", "Stop"}, recorder.Calls);
             var logged = Assert.IsType<UnhandledException>(recorder.LoggedException);
             Assert.IsType<HttpRequestException>(logged.InnerException);
-            Assert.Equal(2, Directory.GetFiles(RecordingFolder).Length);
+            Assert.Equal(2, Directory.GetFiles(RecordingFolder(RecordingId)).Length);
         }
     }
 }

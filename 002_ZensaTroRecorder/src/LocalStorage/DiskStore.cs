@@ -5,8 +5,8 @@ using ZensaTro.Recorder.Model;
 namespace ZensaTro.Recorder.LocalStorage
 {
     /// <summary>
-    /// OpenRecording must be called before Add or CloseRecording, which otherwise hit null writers;
-    /// the IUploadStore one before Count or GetStep.
+    /// OpenRecording must be called before Add or CloseRecording, which otherwise hit null writers.
+    /// The IUploadStore OpenRecording must likewise come before Count or GetStep.
     /// </summary>
     public class DiskStore : IRecorderStore, IUploadStore
     {
