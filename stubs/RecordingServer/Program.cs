@@ -23,7 +23,7 @@ namespace ZensaTro.Stubs.RecordingServer
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
             {TypeNameHandling = TypeNameHandling.Auto};
 
-        private static readonly Regex StepsPath = new Regex("^/api/recordings/([0-9a-fA-F-]{36})/steps$");
+        private static readonly Regex StepsPath = new Regex("^/api/recordings/([^/]+)/steps$");
 
         public static void Main(string[] args)
         {
@@ -47,7 +47,6 @@ namespace ZensaTro.Stubs.RecordingServer
             using (var reader = new StreamReader(request.InputStream, request.ContentEncoding))
                 body = reader.ReadToEnd();
 
-            var steps = StepsPath.Match(request.Url.AbsolutePath);
             if (request.HttpMethod != "POST")
                 return 404;
 
@@ -63,10 +62,11 @@ namespace ZensaTro.Stubs.RecordingServer
                 return 201;
             }
 
-            if (!steps.Success)
+            var steps = StepsPath.Match(request.Url.AbsolutePath);
+            if (!steps.Success || !Guid.TryParse(steps.Groups[1].Value, out var recordingId))
                 return 404;
 
-            var stepsFolder = Path.Combine(folder, Guid.Parse(steps.Groups[1].Value).ToString());
+            var stepsFolder = Path.Combine(folder, recordingId.ToString());
             if (!Directory.Exists(stepsFolder))
                 return 404;
 
