@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using Newtonsoft.Json;
+using Xunit;
+
+// Mono's ProtectedData makes the user's key on first use; two tests making it at once would encrypt
+// with a key that is not the one saved, so the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ZensaTro.Tests
 {
