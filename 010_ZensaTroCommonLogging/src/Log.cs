@@ -5,9 +5,10 @@ namespace ZensaTro.Common.Logging
 {
     /// <summary>
     /// Thin adapter that forwards every ILog call to one Logger, so event, debug and telemetry
-    /// behaviour is decided entirely by that Logger.
+    /// behaviour is decided entirely by that Logger; disposing it writes what the Logger still has
+    /// queued.
     /// </summary>
-    internal class Log : ILog
+    internal class Log : ILog, IDisposable
     {
         private readonly Logger logger;
 
@@ -63,6 +64,11 @@ namespace ZensaTro.Common.Logging
         public void LogTelemetryMetric(string name, double value)
         {
             logger.LogTelemetryMetric(name, value);
+        }
+
+        public void Dispose()
+        {
+            logger.Dispose();
         }
     }
 }

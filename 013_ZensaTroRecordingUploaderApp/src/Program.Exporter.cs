@@ -15,8 +15,9 @@ namespace ZensaTro.Recording.UploaderApp
 			// Under Mono the constructor makes no window handle; made here, on the main thread,
 			// it lets the exporter's thread show the dialog through this thread's message loop.
 			var handle = dialog.Handle;
+			log = CreateLogger();
 
-			return new Exporter(Guid.Parse(args[0]), args[1], store, application, dialog, CreateLogger());
+			return new Exporter(Guid.Parse(args[0]), args[1], store, application, dialog, log);
 		}
 	}
 }

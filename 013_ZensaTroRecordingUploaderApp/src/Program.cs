@@ -16,6 +16,11 @@ namespace ZensaTro.Recording.UploaderApp
 		/// </summary>
 		static IUploadStore store = DiskStore.New(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
 		private static IExporter exporter;
+		/// <summary>
+		/// The exporter's log, disposed once the message loop has returned so that its queued debug
+		/// lines reach the file.
+		/// </summary>
+		private static ILog log;
 
 		private static readonly string InstrumentationKey = "00000000-0000-0000-0000-000000000000";
 
@@ -32,6 +37,8 @@ namespace ZensaTro.Recording.UploaderApp
 			}).Start();
 
 			application.Start();
+
+			(log as IDisposable)?.Dispose();
 		}
 
 		private static ILog CreateLogger()

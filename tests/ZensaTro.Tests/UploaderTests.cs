@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using Microsoft.Win32;
 using Newtonsoft.Json;
 using SkiaSharp;
 using ZensaTro.Common.DataTransfer.DTO.Recording;
@@ -52,6 +53,22 @@ namespace ZensaTro.Tests
             store.CloseRecording(RecordingId);
         }
 
+        /// <summary>
+        /// Runs the built program on the staged recording until it exits. It reads the local
+        /// application data folder, which Mono takes from XDG_DATA_HOME, and writes its debug file
+        /// to the temp folder, from TMPDIR. CodeBase is the built program, not the test run's
+        /// shadow copy.
+        /// </summary>
+        private void RunUploader(string url)
+        {
+            var program = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
+            var start = new ProcessStartInfo("mono", $"\"{program}\" {RecordingId} {url}") {UseShellExecute = false};
+            start.EnvironmentVariables["XDG_DATA_HOME"] = Root;
+            start.EnvironmentVariables["TMPDIR"] = Root;
+            using (var uploader = Process.Start(start))
+                Assert.True(uploader.WaitForExit(60000));
+        }
+
         [Fact]
         public void TheProgramUploadsAStagedRecordingAndDeletesIt()
         {
@@ -74,14 +91,7 @@ namespace ZensaTro.Tests
                     }
                 }, TaskCreationOptions.LongRunning);
 
-                // The program reads the local application data folder, which Mono takes from
-                // XDG_DATA_HOME. CodeBase is the built program, not the test run's shadow copy.
-                var program = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
-                var start = new ProcessStartInfo("mono", $"\"{program}\" {RecordingId} {url}")
-                    {UseShellExecute = false};
-                start.EnvironmentVariables["XDG_DATA_HOME"] = Root;
-                using (var uploader = Process.Start(start))
-                    Assert.True(uploader.WaitForExit(60000));
+                RunUploader(url);
             }
 
             var stepsPath = $"/api/recordings/{RecordingId}/steps";
@@ -132,7 +142,7 @@ namespace ZensaTro.Tests
         }
 
         [Fact]
-        public void AFailedUploadIsLoggedAndLeavesTheRecordingStagedWhileDialogAndApplicationClose()
+        public void AFailedUploadIsLoggedWhileDialogAndApplicationClose()
         {
             StageRecording();
             var recorder = new Recorder();
@@ -142,6 +152,29 @@ namespace ZensaTro.Tests
             Assert.Equal(new[] {"Show", Exporter.UnhandledExceptionEvent, "Close", "Stop"}, recorder.Calls);
             var logged = Assert.IsType<UnhandledException>(recorder.LoggedException);
             Assert.IsType<HttpRequestException>(logged.InnerException);
+        }
+
+        [Fact]
+        public void TheProgramWritesAFailedUploadToItsDebugFileAndLeavesTheRecordingStaged()
+        {
+            StageRecording();
+            const string uploaderKey = @"SOFTWARE\ZensaTro\RecordingUploader";
+            using (var machine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = machine.CreateSubKey(uploaderKey))
+                key.SetValue("debug", "1");
+            try
+            {
+                RunUploader(FreeServerUrl());
+            }
+            finally
+            {
+                using (var machine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+                    machine.DeleteSubKeyTree(uploaderKey, false);
+            }
+
+            var lines = File.ReadAllLines(Path.Combine(Root, "ZensaTro.Recording.UploaderApp.log"));
+            Assert.Contains(lines, line => line.Contains(" - 1000 - Error - ") &&
+                                           line.Contains($" - Uploading recording {RecordingId} failed: "));
             Assert.Equal(2, Directory.GetFiles(RecordingFolder(RecordingId)).Length);
         }
     }
