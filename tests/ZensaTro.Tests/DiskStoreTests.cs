@@ -97,6 +97,31 @@ namespace ZensaTro.Tests
         }
 
         [Fact]
+        public void AsyncStoreClosesTheDelegateAfterAFailedAddAndThrowsItOnlyOnce()
+        {
+            var delegateStore = new ClosesCounted();
+            var store = new AsyncStore(delegateStore);
+            store.Add(null);
+            var thrown = Assert.Throws<AggregateException>(() => store.CloseRecording(RecordingId));
+            Assert.IsType<CannotAddNullStepToStoreException>(thrown.InnerException);
+
+            store.Add(new StepWrite(0, new List<IAction>(), null));
+            store.CloseRecording(RecordingId);
+
+            Assert.Equal((2, 1), (delegateStore.Closed, delegateStore.Count()));
+        }
+
+        /// <summary>
+        /// The in-memory Store, counting its closes.
+        /// </summary>
+        private class ClosesCounted : Store, IRecorderStore
+        {
+            public int Closed;
+
+            void IRecorderStore.CloseRecording(Guid recordingId) => Closed++;
+        }
+
+        [Fact]
         public void LogsAStepOnceEncryptedWithItsFolder()
         {
             var log = LogToDisk.New(Root);

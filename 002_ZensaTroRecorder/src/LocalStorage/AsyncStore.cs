@@ -34,9 +34,16 @@ namespace ZensaTro.Recorder.LocalStorage
 
         public void CloseRecording(Guid recordingId)
         {
-            // Close waits for all pending adds so none reach the delegate after CloseRecording.
-            WaitForAllStepsToFinish();
-            delegateStore.CloseRecording(recordingId);
+            // Close waits for all pending adds so none reach the delegate after CloseRecording; a
+            // failed add is still thrown, after the delegate is closed.
+            try
+            {
+                WaitForAllStepsToFinish();
+            }
+            finally
+            {
+                delegateStore.CloseRecording(recordingId);
+            }
         }
 
         public void Add(StepWrite step)
@@ -49,7 +56,15 @@ namespace ZensaTro.Recorder.LocalStorage
 
         private void WaitForAllStepsToFinish()
         {
-            Task.WaitAll(tasks.ToArray());
+            try
+            {
+                Task.WaitAll(tasks.ToArray());
+            }
+            finally
+            {
+                // Waited-for adds are forgotten, so a failed one is not thrown again by a later close.
+                tasks.Clear();
+            }
         }
     }
 }
