@@ -78,6 +78,10 @@ namespace ZensaTro.Common.Logging.Util
 			if (localizedMessage != null)
 				return localizedMessage.Trim();
 
+			// The invariant culture's name is empty: it has no region to compare.
+			if (culture.Name.Length < 2)
+				return null;
+
 			return Messages.Where(message => message.Language.Substring(message.Language.Length - 2, 2).Equals(culture.Name.Substring(culture.Name.Length - 2, 2))).Select(message => message.Value).FirstOrDefault()?.Trim();
 		}
 
