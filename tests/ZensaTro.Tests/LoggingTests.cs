@@ -92,6 +92,16 @@ namespace ZensaTro.Tests
         }
 
         [Fact]
+        public void ContextInformationOfAFrameWithoutSymbolsHasNoFileName()
+        {
+            // With the test excluded, the first frame is the runtime's, which has no symbol file.
+            var context = new ContextInformation(new List<Type> {GetType()});
+
+            Assert.Null(context.FileName);
+            Assert.Null(context.ShortFileName);
+        }
+
+        [Fact]
         public void EventMessageFallsBackFromTheCultureToItsLanguageThenItsRegion()
         {
             var ev = new Event

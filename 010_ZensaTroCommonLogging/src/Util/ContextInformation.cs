@@ -22,7 +22,8 @@ namespace ZensaTro.Common.Logging.Util
 
 		public string ShortFileName
 		{
-			get { return FileName.Substring(FileName.LastIndexOf("\\", StringComparison.Ordinal) + 1); }
+			// Null, as FileName, for a frame without a symbol file or when every frame is excluded.
+			get { return FileName?.Substring(FileName.LastIndexOf("\\", StringComparison.Ordinal) + 1); }
 		}
 
 		#endregion
