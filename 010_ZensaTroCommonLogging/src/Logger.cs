@@ -209,9 +209,16 @@ namespace ZensaTro.Common.Logging
 				}
 			}
 
-			// Throws if the source is not registered and the process cannot create it, so callers
-			// must be able to handle that.
-			EventLog.WriteEntry(ev.Source, message, ev.Level, ev.Id);
+			// Throws if the source is not registered and the process cannot create it; the callers
+			// report such failures from their catch handlers through here, so the entry is then left
+			// out of the event log instead.
+			try
+			{
+				EventLog.WriteEntry(ev.Source, message, ev.Level, ev.Id);
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		#endregion

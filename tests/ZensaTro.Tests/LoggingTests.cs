@@ -25,14 +25,14 @@ namespace ZensaTro.Tests
         /// Makes the log as the uploader does, with the registry key under HKLM holding the given
         /// debug value, or none.
         /// </summary>
-        private ILog CreateLog(string debug)
+        private ILog CreateLog(string debug, bool eventLoggingEnabled = false)
         {
             using (var machine = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
             using (var key = machine.CreateSubKey(registryKey))
                 if (debug != null)
                     key.SetValue("debug", debug);
 
-            return LogFactory.Instance.CreateLog(debugFile, registryKey, "Tests", Events);
+            return LogFactory.Instance.CreateLog(debugFile, registryKey, "Tests", Events, null, eventLoggingEnabled);
         }
 
         public void Dispose()
@@ -80,6 +80,23 @@ namespace ZensaTro.Tests
             Thread.Sleep(2500);
 
             Assert.False(File.Exists(DebugPath));
+        }
+
+        [Fact]
+        public void StartsAndLogsWhenNoEventSourceCanBeMade()
+        {
+            // Mono keeps its event log in files under this folder; below a plain file none is made.
+            var file = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(file, "events"));
+            try
+            {
+                CreateLog(null, true).LogEvent("STEP_SENT", 3);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+                File.Delete(file);
+            }
         }
 
         [Fact]
