@@ -209,9 +209,8 @@ namespace ZensaTro.Common.Logging
 				}
 			}
 
-			// Throws if the source is not registered and the process cannot create it; the callers
-			// report such failures from their catch handlers through here, so the entry is then left
-			// out of the event log instead.
+			// WriteEntry throws if the source is not registered and the process cannot create it;
+			// the entry is then left out, as several callers write here from their catch handlers.
 			try
 			{
 				EventLog.WriteEntry(ev.Source, message, ev.Level, ev.Id);

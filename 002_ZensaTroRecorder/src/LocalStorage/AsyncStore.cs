@@ -62,7 +62,8 @@ namespace ZensaTro.Recorder.LocalStorage
             }
             finally
             {
-                // Waited-for adds are forgotten, so a failed one is not thrown again by a later close.
+                // Waited-for adds are forgotten, so a failed one is not thrown again by a later
+                // close.
                 tasks.Clear();
             }
         }
